@@ -118,7 +118,7 @@ namespace UnityEngine
             gui.Clear();
             Each("OnGUI");
             Input.EndFrame();
-            if (pendingLoad != null && pendingLoad.allowSceneActivation) Load();
+            if (pendingLoad != null && pendingLoad.allowSceneActivation && pendingLoad.frames-- <= 0) Load();
             var doomed = pendingDestroy.ToList();
             pendingDestroy.Clear();
             doomed.ForEach(DestroyNow);
@@ -130,10 +130,11 @@ namespace UnityEngine
         /// <summary>The lines that active scripts draw in OnDrawGizmos.</summary>
         public static List<string> DrawGizmos() { gizmos.Clear(); foreach (var s in LiveScripts()) Send(s, "OnDrawGizmos"); return gizmos; }
 
-        internal static AsyncOperation RequestLoad(string name)
+        // A scene loads at the end of the frame; an asynchronous load takes 10 frames more.
+        internal static AsyncOperation RequestLoad(string name, int frames)
         {
             if (!scenes.ContainsKey(name)) throw new ArgumentException("Scene '" + name + "' couldn't be loaded: it is not registered");
-            return pendingLoad = new AsyncOperation { scene = name };
+            return pendingLoad = new AsyncOperation { scene = name, frames = frames };
         }
 
         static void Load()

@@ -60,7 +60,7 @@ namespace UnityEngine
         }
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-        public T[] GetComponentsInChildren<T>() => transform.Walk(true).SelectMany(t => t.go.components.OfType<T>()).ToArray();
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => transform.Walk(!includeInactive).SelectMany(t => t.go.components.OfType<T>()).ToArray();
 
         public void SetActive(bool value)
         {

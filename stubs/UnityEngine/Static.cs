@@ -191,6 +191,7 @@ namespace UnityEngine
     public class AsyncOperation
     {
         internal string scene;
+        internal int frames;
         public bool isDone;
         public bool allowSceneActivation = true;
         public float progress => isDone ? 1 : 0.9f;
@@ -220,8 +221,8 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        public static void LoadScene(string name) => Engine.RequestLoad(name);
-        public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name);
+        public static void LoadScene(string name) => Engine.RequestLoad(name, 0);
+        public static AsyncOperation LoadSceneAsync(string name) => Engine.RequestLoad(name, 10);
     }
 }
 
