@@ -163,4 +163,75 @@ public class LevelTests
         Play.More("goto GameOver");
         Assert.NotNull(Play.Find("losePanel"));
     }
+
+    [Fact]
+    public void PauseResumeHomeReplayNextAndCloseNoVideo()
+    {
+        Play.ToLevel(1);
+        var game = Play.Get<gameplayController>("GameController");
+        string output = Play.More("click pause\nwait 1");
+        Assert.Equal(0, Time.timeScale);
+        Assert.Contains("android: showInsert()", output);
+        float left = game.currentLevelTimer;
+        Assert.Null(Play.Find("resume"));
+        Play.More("wait 1");
+        Assert.NotNull(Play.Find("resume"));
+        Assert.Equal(left, game.currentLevelTimer);
+        Play.More("click resume\nwait 1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Play.Find("pausePanel"));
+        Assert.True(game.currentLevelTimer < left);
+        Play.Any("novideoPanel").SetActive(true);
+        Play.More("click closenovideo");
+        Assert.Null(Play.Find("novideoPanel"));
+        Assert.Contains("[scene] mainmenu", Play.More("click pause\nclick home\nwait 0.3"));
+        Assert.Equal(1, Time.timeScale);
+        Play.ToLevel(1);
+        Assert.Contains("[scene] Demo", Play.More("goto GameOver\nclick replay\nwait 0.3"));
+        Assert.Equal(1, PlayerPrefs.GetInt("letoloPrefs"));
+        Play.More("click skip\nwait 0.5\ngoto missionsp\nwait 1.5\ngoto missionep\nwait 1.5\ngoto missionsp\nwait 1.5\ngoto missionep\nwait 3");
+        Assert.Contains("[scene] Demo", Play.More("click next\nwait 0.3"));
+        Assert.Equal(2, PlayerPrefs.GetInt("letoloPrefs"));
+        Assert.NotNull(Play.Find("demo 2"));
+    }
+
+    [Fact]
+    public void HintZonesFadeTheirMessageInAndOutAndClicksLockTheCursor()
+    {
+        Play.ToLevel(1);
+        Play.More("goto hintMove\nwait 1");
+        Assert.Contains(Engine.gui, g => g.Contains("\"用摇杆移动，按住 Run 奔跑\" alpha 0.5"));
+        Play.More("goto insp\nwait 0.5");
+        Assert.Contains(Engine.gui, g => g.Contains("\"用摇杆移动，按住 Run 奔跑\" alpha 0.2"));
+        Assert.Null(Play.Any("hintMove"));
+        Play.More("press mouse0");
+        Assert.Equal(CursorLockMode.Locked, Cursor.lockState);
+        Assert.False(Cursor.visible);
+        Play.More("press Escape");
+        Assert.True(Cursor.visible);
+    }
+
+    [Fact]
+    public void ArrowBobsRouterSpinsOverlayHidesAndPathIsDrawnClosed()
+    {
+        Play.Run("wait 1.5\nclick play\nclick levelplay\nwait 0.5");
+        var router = Play.Find("router").transform;
+        Play.More("wait 0.1");
+        Assert.NotEqual(0, router.rotation.eulerAngles.z);
+        Play.More("click skip\nwait 0.5");
+        Assert.NotNull(Play.Find("overlay"));
+        var arrow = Play.Find("Arrow").transform;
+        float low = 9, high = 0;
+        for (int i = 0; i < 100; i++)
+        {
+            Play.More("wait 0.1");
+            low = System.Math.Min(low, arrow.position.y);
+            high = System.Math.Max(high, arrow.position.y);
+        }
+        Assert.True(low < 2.4f && high > 3.6f);
+        Assert.Null(Play.Find("overlay"));
+        var lines = Engine.DrawGizmos();
+        Assert.Equal(4, lines.Count);
+        Assert.Equal("line (0.00, 0.00, 10.00) -> (0.00, 0.00, 0.00)", lines[3]);
+    }
 }

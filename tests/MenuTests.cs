@@ -20,6 +20,7 @@ public class MenuTests
         Assert.Null(Play.Find("exitPanel"));
         Assert.Contains("android: more()", output);
         Assert.Contains("android: yszc()", output);
+        Assert.Contains("android: showInsert()", Play.More("wait 0.5"));
         Assert.Equal(new[] { "default" }, Play.Get<Animation>("more").played);
         Assert.Equal(7, Play.Get<AudioSource>("clickSound").plays);
         Assert.NotNull(Play.Find("1").transform.Find("Text"));

@@ -31,7 +31,8 @@ static class Play
         foreach (var line in commands.Split('\n')) Host.Run(line);
     }
 
-    static string Capture(Action play)
+    /// <summary>What the game prints while play runs.</summary>
+    public static string Capture(Action play)
     {
         var output = new StringWriter();
         var console = Console.Out;
