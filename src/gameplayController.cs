@@ -287,7 +287,13 @@ public class gameplayController : UnityEngine.MonoBehaviour
 
 	public void playUnityRewardedVideo()
 	{
-		
+		ADManager._instance.showVideo (() => {
+			losePanelGameobject.SetActive (false);
+			winLoseChecker = false;
+			addingTime ();
+		}, () => {
+			novideoPanelGameobject.SetActive (true);
+		});
 	}
 	public Image loadimg;
 	UnityEngine.AsyncOperation async;

@@ -235,3 +235,25 @@ public class LevelTests
         Assert.Equal("line (0.00, 0.00, 10.00) -> (0.00, 0.00, 0.00)", lines[3]);
     }
 }
+
+// Issue 4: revive on the lose panel.
+public class ReviveTests
+{
+    [Fact]
+    public void ReviveGoesOnAfterACompletedVideoAndShowsNoVideoPanelWhenItFails()
+    {
+        Play.ToLevel(1);
+        Play.More("wait 61");
+        Assert.NotNull(Play.Find("losePanel"));
+        Assert.Contains("android: showVideo()", Play.More("click revive"));
+        Assert.NotNull(Play.Find("losePanel"));
+        Play.More("android onVideoComplete\nwait 1");
+        Assert.Null(Play.Find("losePanel"));
+        var game = Play.Get<gameplayController>("GameController");
+        Assert.InRange(game.currentLevelTimer, 10, 11.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt("reviprefs"));
+        Play.More("goto GameOver\nclick revive\nandroid onVideoFailed");
+        Assert.NotNull(Play.Find("novideoPanel"));
+        Assert.NotNull(Play.Find("losePanel"));
+    }
+}
