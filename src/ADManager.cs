@@ -162,9 +162,10 @@ public class ADManager : MonoBehaviour {
             if (hasInsert_Seconds)
             {
                 insertcount += Time.unscaledDeltaTime;
-                if (insertcount >= inserttime)
+                if (insertcount >= hasInsert_Seconds_time)
                 {
                     insertcount = 0;
+                    showInsert();
                 }
             }
         }

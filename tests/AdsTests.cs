@@ -89,3 +89,19 @@ public class AdsTests
         Assert.DoesNotContain("android: showNative", Play.Capture(() => ad.showNative(1, 2, 3)));
     }
 }
+
+// Issue 5: the automatic interstitial of overseas builds.
+public class AutomaticInterstitialTests
+{
+    [Fact]
+    public void OverseasBuildsAskForAnInterstitialEveryIntervalPausedOrNotUnlessTurnedOff()
+    {
+        Play.Run("wait 0.1");
+        Assert.DoesNotContain("showInsert", Play.More("wait 29.8"));
+        Assert.Equal(1, Play.Count(Play.More("wait 0.2"), "android: showInsert()"));
+        Time.timeScale = 0;
+        Assert.Equal(2, Play.Count(Play.More("wait 60"), "android: showInsert()"));
+        ADManager._instance.hasInsert_Seconds = false;
+        Assert.DoesNotContain("showInsert", Play.More("wait 61"));
+    }
+}
