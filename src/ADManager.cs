@@ -48,6 +48,10 @@ public class ADManager : MonoBehaviour {
         if (_instance == null)
         {
             _instance = this;
+            if (cleanData)
+            {
+                PlayerPrefs.DeleteAll();
+            }
         }
         else
         {

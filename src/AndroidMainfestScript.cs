@@ -30,11 +30,11 @@ public class AndroidMainfestScript
     }
 
     /// <summary>
-    /// The path uses "\\" separators and the current directory, so it expects the editor to run
-    /// from the project root on Windows.
+    /// Both paths are under the current directory, so the editor is expected to run from the
+    /// project root.
     /// </summary>
-    private string fpath = (@"" + System.Environment.CurrentDirectory + "\\" + "Assets") + "\\Plugins\\Android\\AndroidManifest.xml";       //androidmenifest.xml文件路径  
-    private string fpath1 = (@"" + System.Environment.CurrentDirectory + "\\" + "ProjectSettings") + "\\ProjectSettings.asset"; //projectsetting路径  
+    private string fpath = System.IO.Path.Combine(System.Environment.CurrentDirectory, "Assets", "Plugins", "Android", "AndroidManifest.xml");       //androidmenifest.xml文件路径  
+    private string fpath1 = System.IO.Path.Combine(System.Environment.CurrentDirectory, "ProjectSettings", "ProjectSettings.asset"); //projectsetting路径  
     public void Start()
     {
     }
