@@ -18,9 +18,13 @@ static class Program
             else input = new StreamReader(args[i]);
         }
         Console.OutputEncoding = System.Text.Encoding.UTF8;
+        Console.WriteLine("commands: wait S | click NAME | tap NAME | press, hold, release NAME | axis NAME VALUE | goto NAME | android METHOD | menu PATH | look [NAME]");
         Host.Start(cn, ggtype);
         string line;
         while (!Engine.quit && (line = input.ReadLine()) != null)
-            Host.Run(line);
+        {
+            try { Host.Run(line); }
+            catch (FormatException) { Console.WriteLine("a number was expected: " + line); }
+        }
     }
 }

@@ -104,6 +104,11 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void Invoke() { foreach (var c in calls.ToArray()) c(); }
+        /// <summary>Calls each listener; an exception is printed, as Unity's console does.</summary>
+        public void Invoke()
+        {
+            foreach (var c in calls.ToArray())
+                try { c(); } catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); }
+        }
     }
 }

@@ -113,7 +113,12 @@ namespace UnityEngine
                     if (c.owner) Send(c.owner, c.method); else invokes.Remove(c);
                 }
             foreach (var c in coroutines.ToList())
-                if (!c.owner || !c.owner.go.activeInHierarchy || !c.routine.MoveNext()) coroutines.Remove(c);
+            {
+                bool alive = false;
+                try { alive = c.owner && c.owner.go.activeInHierarchy && c.routine.MoveNext(); }
+                catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); }
+                if (!alive) coroutines.Remove(c);
+            }
             Each("LateUpdate");
             gui.Clear();
             Each("OnGUI");
