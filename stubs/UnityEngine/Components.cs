@@ -7,7 +7,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Acceleration, Impulse }
 
     public class Rigidbody : Component
     {
@@ -16,11 +16,7 @@ namespace UnityEngine
         public float mass = 1;
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public void MoveRotation(Quaternion q) => rotation = q;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            float dt = Time.fixedDeltaTime;
-            velocity += mode == ForceMode.Force ? force * dt / mass : mode == ForceMode.Acceleration ? force * dt : mode == ForceMode.Impulse ? force / mass : force;
-        }
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += mode == ForceMode.Acceleration ? force * Time.fixedDeltaTime : force / mass;
     }
 
     /// <summary>A box collider: size around the object's position, rotation ignored.</summary>
@@ -53,13 +49,11 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => parameters[name] = value;
         public void SetBool(int id, bool value) => SetBool(names[id], value);
         public bool GetBool(int id) => parameters.TryGetValue(names[id], out var v) && (bool)v;
-        public float GetFloat(int id) => parameters.TryGetValue(names[id], out var v) ? (float)v : 0;
-        public void SetFloat(int id, float value) => parameters[names[id]] = value;
         /// <summary>Damped: moves toward the value over the damp time.</summary>
         public void SetFloat(int id, float value, float dampTime, float deltaTime)
         {
-            float cur = GetFloat(id);
-            SetFloat(id, dampTime <= 0 ? value : cur + (value - cur) * Mathf.Clamp01(deltaTime / dampTime));
+            float cur = parameters.TryGetValue(names[id], out var v) ? (float)v : 0;
+            parameters[names[id]] = dampTime <= 0 ? value : cur + (value - cur) * Mathf.Clamp01(deltaTime / dampTime);
         }
     }
 

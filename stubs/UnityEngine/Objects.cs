@@ -122,7 +122,6 @@ namespace UnityEngine
             get => parentT == null ? localRotation : parentT.rotation * localRotation;
             set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; moved |= !Engine.building; }
         }
-        public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
         public Transform Find(string n) => children.FirstOrDefault(c => c.name == n);
         public Vector3 TransformDirection(Vector3 d) => rotation * d;

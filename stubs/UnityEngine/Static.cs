@@ -182,7 +182,7 @@ namespace UnityEngine
                     near = Math.Max(near, Math.Min(t1, t2)); far = Math.Min(far, Math.Max(t1, t2));
                     miss = near > far;
                 }
-                if (!miss && near < best) { best = near; hit = new RaycastHit { collider = c, distance = near }; }
+                if (!miss && near < best) { best = near; hit = new RaycastHit { collider = c }; }
             }
             return hit.collider != null;
         }
@@ -194,7 +194,6 @@ namespace UnityEngine
         internal int frames;
         public bool isDone;
         public bool allowSceneActivation = true;
-        public float progress => isDone ? 1 : 0.9f;
     }
 
     /// <summary>Stand-in for the Android activity and its ad SDK: each call prints a line; getGGtype
