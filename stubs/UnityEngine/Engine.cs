@@ -86,9 +86,9 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
         }
 
-        static void Each(string message, Func<MonoBehaviour, bool> which = null)
+        static void Each(string message)
         {
-            foreach (var s in LiveScripts()) if (s.started && !s.destroyed && s.go.activeInHierarchy && (which == null || which(s))) Send(s, message);
+            foreach (var s in LiveScripts()) if (s.started && !s.destroyed && s.go.activeInHierarchy) Send(s, message);
         }
 
         /// <summary>Runs one frame of 1/60 s.</summary>
