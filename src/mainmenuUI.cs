@@ -295,9 +295,10 @@ public class mainmenuUI : MonoBehaviour
                 {
                     // The collider name must be the level number; any other collider name makes
                     // Convert.ToInt32 throw.
-                    selectedLevelNumber = System.Convert.ToInt32(hit.collider.name);
-                    if (PlayerPrefs.GetString(selectedLevelNumber.ToString()) == "Unlock")
+                    int tappedLevelNumber = System.Convert.ToInt32(hit.collider.name);
+                    if (PlayerPrefs.GetString(tappedLevelNumber.ToString()) == "Unlock")
                     {
+                        selectedLevelNumber = tappedLevelNumber;
                         hit.collider.gameObject.transform.GetComponent<Animation>().Play();
                         selectedLevel.text = "关卡 " + selectedLevelNumber;
                         PlayerPrefs.SetInt(levelToLoadPreferences, selectedLevelNumber);
@@ -305,11 +306,10 @@ public class mainmenuUI : MonoBehaviour
                     else
                     {
                        
-                        // A locked level is unlocked only from the video success callback;
-                        // selectedLevelNumber is read when the callback runs, so a later click
-                        // before then changes which level unlocks.
+                        // A locked level is unlocked only from the video success callback, and
+                        // stays unselected until it is tapped again.
                         ADManager._instance.showVideo(()=> {
-                            PlayerPrefs.SetString(selectedLevelNumber.ToString(), "Unlock");
+                            PlayerPrefs.SetString(tappedLevelNumber.ToString(), "Unlock");
                             levelsUnlockingSystem();
                         });
 

@@ -87,6 +87,9 @@ public class MenuTests
         Assert.Equal("Unlock", PlayerPrefs.GetString("3"));
         Assert.False(Play.Any("3").transform.Find("lock").gameObject.activeSelf);
         Assert.Equal("关卡 3", Play.Get<Text>("selectedLevel").text);
+        Play.More("tap 5\nandroid onVideoFailed");
+        Assert.Equal("关卡 3", Play.Get<Text>("selectedLevel").text);
+        Assert.NotEqual("Unlock", PlayerPrefs.GetString("5"));
         Play.More("click levelplay");
         Assert.Equal(3, PlayerPrefs.GetInt("letoloPrefs"));
         Assert.NotNull(Play.Find("loadingPanel"));
