@@ -20,14 +20,12 @@ public static class Host
         Engine.Frame();
     }
 
-    static GameObject Active(string name) => Engine.Live().FirstOrDefault(g => g.name == name);
-
     public static void Run(string line)
     {
         var words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0 || words[0].StartsWith("#")) return;
         string cmd = words[0], arg = words.Length > 1 ? words[1].Trim() : "";
-        GameObject target = cmd == "goto" ? Engine.Live().FirstOrDefault(g => g.tag == arg) ?? Active(arg) : Active(arg);
+        GameObject target = cmd == "goto" ? GameObject.FindGameObjectWithTag(arg) ?? GameObject.Find(arg) : GameObject.Find(arg);
         switch (cmd)
         {
             case "wait":
@@ -87,7 +85,7 @@ public static class Host
 
     static void Look(string name)
     {
-        var roots = name == "" ? Engine.Roots.Where(g => g.activeSelf).ToArray() : new[] { Active(name) };
+        var roots = name == "" ? Engine.Roots.Where(g => g.activeSelf).ToArray() : new[] { GameObject.Find(name) };
         if (roots[0] == null) { Console.WriteLine("nothing active named " + name); return; }
         foreach (var r in roots) Print(r.transform, 0);
         if (name != "") return;

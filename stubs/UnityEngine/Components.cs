@@ -102,7 +102,7 @@ namespace UnityEngine.Events
         public void Invoke()
         {
             foreach (var c in calls.ToArray())
-                try { c(); } catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); }
+                try { c(); } catch (Exception e) { Debug.LogException(e); }
         }
     }
 }

@@ -36,7 +36,7 @@ namespace UnityEngine
         /// <summary>A fresh engine: no objects, time, input or saved data.</summary>
         public static void Reset()
         {
-            foreach (var r in roots) foreach (var t in r.transform.Walk(false)) { t.go.destroyed = true; t.go.components.ForEach(c => c.destroyed = true); }
+            foreach (var r in roots) MarkDestroyed(r.transform.Walk(false));
             roots.Clear(); pendingDestroy.Clear(); invokes.Clear(); coroutines.Clear(); scenes.Clear(); gui.Clear();
             building = inFixed = quit = false; time = fixedTime = 0; pendingLoad = null; ggtype = 0;
             Time.timeScale = 1; PlayerPrefs.DeleteAll(); Input.Clear(); Cursor.lockState = CursorLockMode.None; Cursor.visible = true;
@@ -83,7 +83,7 @@ namespace UnityEngine
             }
             if (m == null) return;
             try { m.Invoke(s, m.GetParameters().Length == 0 ? null : args); }
-            catch (TargetInvocationException e) { Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
         static void Each(string message)
@@ -116,7 +116,7 @@ namespace UnityEngine
             {
                 bool alive = false;
                 try { alive = c.owner && c.owner.go.activeInHierarchy && c.routine.MoveNext(); }
-                catch (Exception e) { Debug.Log(e.GetType().Name + ": " + e.Message); }
+                catch (Exception e) { Debug.LogException(e); }
                 if (!alive) coroutines.Remove(c);
             }
             Each("LateUpdate");
@@ -175,10 +175,12 @@ namespace UnityEngine
                         Send(m, "OnDestroy");
                     }
                 if (g.transform.parent != null) g.transform.parent.children.Remove(g.transform); else roots.Remove(g);
-                foreach (var t in all) { t.go.destroyed = true; t.go.components.ForEach(x => x.destroyed = true); }
+                MarkDestroyed(all);
             }
             invokes.RemoveAll(x => x.owner.destroyed);
         }
+
+        static void MarkDestroyed(IEnumerable<Transform> all) { foreach (var t in all) { t.go.destroyed = true; t.go.components.ForEach(c => c.destroyed = true); } }
 
         /// <summary>Instantiate: clones the hierarchy and its components with their field values,
         /// pointing references into the original hierarchy at the clone's objects.</summary>

@@ -80,6 +80,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
+        /// <summary>Prints the exception's type and message, as a line of Unity's console.</summary>
+        public static void LogException(Exception e) => Log(e.GetType().Name + ": " + e.Message);
     }
 
     public enum TextAnchor { MiddleCenter }
