@@ -174,18 +174,18 @@ public class ADManager : MonoBehaviour {
             }
         }
 
-        // Keys are copied first because finished entries are removed inside the loop; the loop
-        // bound is re-read after each removal.
+        // Keys are copied first because finished entries are removed inside the loop; each is
+        // removed before its callback runs, so the callback may set it again.
         List<Action> testList = new List<Action>(times.Keys);//keys
-        for (int i = 0; i < times.Count; i++)
+        for (int i = 0; i < testList.Count; i++)
         {
             Action key = testList[i];
             float v = times[testList[i]];
             times[key] -= Time.unscaledDeltaTime;
             if (times[testList[i]] <= 0)
             {
-                testList[i]();
                 times.Remove(testList[i]);
+                testList[i]();
             }
         }
 
@@ -322,8 +322,10 @@ public class ADManager : MonoBehaviour {
         }
 
         print("==showBanner==");
-        AndroidJavaClass jc = new AndroidJavaClass(calssl);
-        jc.CallStatic("showBanner");
+        using (AndroidJavaClass jc = new AndroidJavaClass(calssl))
+        {
+            jc.CallStatic("showBanner");
+        }
     }
 
 
@@ -332,8 +334,9 @@ public class ADManager : MonoBehaviour {
      */
     public void showVideo(ADCallback adc,int index)
     {
-        // Clears the Action callback so onVideoComplete uses adc instead.
+        // Clears the Action callbacks so the answers go to adc instead.
         action = null;
+        falsecb = null;
 
         print("==showVideo==");
 
@@ -389,6 +392,7 @@ public class ADManager : MonoBehaviour {
     {
 
         action = action1;
+        adcallback = null;
 
         this.falsecb = falsecb;
 

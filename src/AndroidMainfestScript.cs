@@ -111,7 +111,7 @@ public class AndroidMainfestScript
                             // just the one after the separator.
                             lines[i] = lines[i].Replace(resultarr[1], rpconent);
                         }
-                        else if (lines[i] != string.Empty)
+                        else if (lines[i] != string.Empty && !resultarr[0].Equals("    Android"))
                         {
                             lines[i] = lines[i].Replace(resultarr[1], rpconent);
                         }

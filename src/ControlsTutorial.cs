@@ -33,11 +33,11 @@ public class ControlsTutorial : MonoBehaviour {
             CFCursor.lockState = CursorLockMode.Locked;
             CFCursor.visible = false;
         }
-        // Escape leaves the cursor locked but makes it visible. The next mouse click hides it
+        // Escape frees the cursor and makes it visible. The next mouse click locks and hides it
         // again.
         if (CF2Input.GetKeyDown(KeyCode.Escape))      //on pressing the escape key
         {
-            CFCursor.lockState = CursorLockMode.Locked;
+            CFCursor.lockState = CursorLockMode.None;
             CFCursor.visible = true;
         }
 	}

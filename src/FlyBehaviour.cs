@@ -83,10 +83,11 @@ public class FlyBehaviour : GenericBehaviour
         }
     }
 
-    void OnCollisionEnter(Collision C)      //collision detection function
+    protected override void OnCollisionEnter(Collision C)      //collision detection function
     {
         if (C.gameObject.tag == "Ground")       //if collided with them grounds
         {
+            base.OnCollisionEnter(C);
         }
     }
 

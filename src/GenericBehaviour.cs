@@ -54,7 +54,7 @@ public abstract class GenericBehaviour : MonoBehaviour
         return playerOnGround;      //returns the playerOnGound var
     }
 
-    void OnCollisionEnter(Collision C)      //firing the event for the collision detected
+    protected virtual void OnCollisionEnter(Collision C)      //firing the event for the collision detected
     {
         // Grounding follows contact with Ground-tagged colliders. Leaving any one of them clears
         // the flag, even while another is still touched.

@@ -38,6 +38,9 @@ public class gameplayController : UnityEngine.MonoBehaviour
 	// Use this for initialization
 	void Awake () {
 
+		if (PlayerPrefs.GetInt (levelToLoadPreferences) == 0) {
+			PlayerPrefs.SetInt (levelToLoadPreferences, 1);
+		}
 		// instantiate level base on progress
 		loadedLevelGameObject = Instantiate (levelsPrefabs [PlayerPrefs.GetInt (levelToLoadPreferences) - 1]);
 
@@ -78,9 +81,6 @@ public class gameplayController : UnityEngine.MonoBehaviour
 		PlayerPrefs.SetInt (soundMusicExitPreference, 0);
 		addsGameObject = GameObject.Find ("ads");
 		Time.timeScale = 1.0f;
-		if (PlayerPrefs.GetInt (levelToLoadPreferences) == 0) {
-			PlayerPrefs.SetInt (levelToLoadPreferences, 1);
-		}
 	 	
 		currentLevelTimer = levelTimers [PlayerPrefs.GetInt (levelToLoadPreferences) - 1];
 
@@ -176,6 +176,7 @@ public class gameplayController : UnityEngine.MonoBehaviour
 			break;
 		case "resume":
 			Time.timeScale = 1.0f;
+			resumeBtn.SetActive (false);
 			pausePanelGameobject.SetActive (false);
 			break;
 	

@@ -129,7 +129,7 @@ public class levelController : MonoBehaviour {
 			// bombGameobjectsCounter is never changed here, so this always turns on child 1;
 			// defused bombs are destroyed, so the remaining ones shift to earlier indexes.
 			bombGameObjects.gameObject.transform.GetChild (bombGameobjectsCounter + 1).gameObject.SetActive (true);
-			Debug.Log (deliveryGameObjects.gameObject.transform.GetChild (deliveryGameobjectsCounter).gameObject.name);
+			Debug.Log (bombGameObjects.gameObject.transform.GetChild (bombGameobjectsCounter + 1).gameObject.name);
 		}
 	}
 

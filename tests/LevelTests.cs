@@ -64,6 +64,9 @@ public class LevelTests
         Assert.NotNull(Play.Find("losePanel"));
         Assert.Equal(1, PlayerPrefs.GetInt("somuexprefs"));
         Assert.Equal(1, PlayerPrefs.GetInt("adscoprefs"));
+        // With no level saved, the gameplay scene loads level 1.
+        Play.Run("wait 1.5\nclick play\nclick levelplay\nwait 0.5\nmenu SDKTool/清除\nclick skip\nwait 0.5");
+        Assert.NotNull(Play.Find("Level 1(Clone)"));
     }
 
     [Fact]
@@ -132,6 +135,11 @@ public class LevelTests
         Assert.NotNull(Play.Find("bomb2"));
         Play.More("goto bomb2\nwait 2.1");
         Assert.Contains("gamewin", Play.More("wait 2"));
+        // Level 4: a bomb defused after the delivery is done shows the next bomb and its message.
+        Play.ToLevel(4);
+        Play.More("goto missionsp\nwait 1.5\ngoto missionep\nwait 1.5\ngoto bomb1\nwait 2.1");
+        Assert.Equal("炸弹已拆除", Play.Get<Text>("message").text);
+        Assert.NotNull(Play.Find("bomb2"));
     }
 
     [Fact]

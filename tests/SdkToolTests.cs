@@ -20,6 +20,7 @@ public class SdkToolTests
         Directory.CreateDirectory(Path.GetDirectoryName(settings));
         File.Copy(Path.Combine(repo, "Assets", "Plugins", "Android", "AndroidManifest.xml"), manifest);
         File.Copy(Path.Combine(repo, "ProjectSettings", "ProjectSettings.asset"), settings);
+        File.AppendAllLines(settings, new[] { "  scriptingBackend:", "    Android: 1" });
         string[] manifest0 = File.ReadAllLines(manifest), settings0 = File.ReadAllLines(settings);
         try
         {
