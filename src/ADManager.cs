@@ -105,8 +105,6 @@ public class ADManager : MonoBehaviour {
         videoobj = this.transform.Find("Canvas").Find("ADTest").Find("videoTest").gameObject;
         entergameCenter = this.transform.Find("Canvas").Find("ADTest").Find("gameCenterDialog").gameObject;
 
-        int height = Screen.height;
-        
         float ww = banerobj.GetComponent<RectTransform>().rect.height;//获取长宽
         // Sets the banner test object's Y to half its own height.
         banerobj.transform.position = new Vector3(banerobj.transform.position.x, ww / 2, banerobj.transform.position.z);
@@ -140,8 +138,8 @@ public class ADManager : MonoBehaviour {
         logoimg.SetActive(false);
     }
 
-    float bannertimejg = 15;
-    float bjgcount = 0;
+    float bannerInterval = 15;
+    float bannerTimeCount = 0;
     // Update is called once per frame
     void Update ()
     {
@@ -151,12 +149,12 @@ public class ADManager : MonoBehaviour {
         }
 
 
-        bjgcount += Time.unscaledDeltaTime;
+        bannerTimeCount += Time.unscaledDeltaTime;
         // Requests a banner every 15 s of unscaled time, so pausing with timeScale does not stop
         // it.
-        if(bjgcount >= bannertimejg)
+        if(bannerTimeCount >= bannerInterval)
         {
-            bjgcount = 0;
+            bannerTimeCount = 0;
             showBanner();
 
         }
@@ -180,12 +178,11 @@ public class ADManager : MonoBehaviour {
         for (int i = 0; i < testList.Count; i++)
         {
             Action key = testList[i];
-            float v = times[testList[i]];
             times[key] -= Time.unscaledDeltaTime;
-            if (times[testList[i]] <= 0)
+            if (times[key] <= 0)
             {
-                times.Remove(testList[i]);
-                testList[i]();
+                times.Remove(key);
+                key();
             }
         }
 

@@ -71,10 +71,9 @@ public class AndroidMainfestScript
     public void ReplaceValue(string fpath, string bjStr, string bfStr, string afStr, string rpconent)
     {
         Debug.Log(rpconent);
-        string path = fpath;
-        if (System.IO.File.Exists(path))
+        if (System.IO.File.Exists(fpath))
         {
-            string[] lines = System.IO.File.ReadAllLines(path);
+            string[] lines = System.IO.File.ReadAllLines(fpath);
             for (int i = 0; i < lines.Length; i++)
             {
                 if (lines[i].Contains(bjStr))
@@ -82,7 +81,7 @@ public class AndroidMainfestScript
                     lines[i] = replace(lines[i], bjStr, bfStr, afStr, rpconent);
                 }
             }
-            System.IO.File.WriteAllLines(path, lines);
+            System.IO.File.WriteAllLines(fpath, lines);
         }
     }
     /// <summary>
@@ -92,11 +91,10 @@ public class AndroidMainfestScript
     public void ReplaceValue1(string fpath, string bjStr, string fgf, string rpconent)
     {
         Debug.Log(rpconent);
-        string path = fpath;
         string SavedLine = string.Empty;
-        if (System.IO.File.Exists(path))
+        if (System.IO.File.Exists(fpath))
         {
-            string[] lines = System.IO.File.ReadAllLines(path);
+            string[] lines = System.IO.File.ReadAllLines(fpath);
             for (int i = 0; i < lines.Length; i++)
             {
                 if (lines[i].Contains(bjStr))
@@ -122,7 +120,7 @@ public class AndroidMainfestScript
                 SavedLine = lines[i];
 
             }
-            System.IO.File.WriteAllLines(path, lines);
+            System.IO.File.WriteAllLines(fpath, lines);
         }
     }
     /// <summary>
@@ -139,10 +137,7 @@ public class AndroidMainfestScript
         string s2 = str.Substring(0, c + bfStr.Length);
         string str1 = str.Substring(c + bfStr.Length, str.Length - (c + bfStr.Length));
         int aa = str1.IndexOf(afStr);
-        string s3 = str1.Substring(0, aa);
-        s3 = rpconent;
         string s4 = str1.Substring(aa, str1.Length - aa);
-        string strResult = s1 + s2 + s3 + s4;
-        return strResult;
+        return s1 + s2 + rpconent + s4;
     }
 }

@@ -66,8 +66,7 @@ public class PlayerPath : MonoBehaviour {
 
     float calculateDistance()       //calculating the distance from the player to the next point in the path
     {
-        float distance = Vector3.Distance(transform.position, nextPoint.position);      //using playing in conjunction with the next point to get the distance
-        return distance;
+        return Vector3.Distance(transform.position, nextPoint.position);      //using playing in conjunction with the next point to get the distance
     }
 
     void changingNextPoint()        //changing the next point being walking into the index of the new next point else evulating the state of playing waiting
