@@ -20,10 +20,10 @@ public class ADGGType : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        Invoke("iv", 0.01f);
+        Invoke("checkGGType", 0.01f);
     }
 
-    private void iv()
+    private void checkGGType()
     {
         // Ad strategy 0 means no ads, so ad-only UI hides itself.
         if (ADManager._instance.ggtype == 0)

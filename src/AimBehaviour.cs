@@ -76,10 +76,10 @@ public class AimBehaviour : GenericBehaviour
 
     void OnGUI()        //drawing the cross hair
     {
-        float xMulti = camScript.getCurrentPivotMagnitude(aimPivotOffset);      //acquiring the pivot magnitude; below 0.05f the camera is aiming properly and the cross hair shall be shown
+        float pivotDistance = camScript.getCurrentPivotMagnitude(aimPivotOffset);      //acquiring the pivot magnitude; below 0.05f the camera is aiming properly and the cross hair shall be shown
         // A 64-pixel crosshair on a 1920×1080 screen is drawn at (928, 508), centred on the
         // screen.
-        if (xMulti < 0.05f)     //if the camera has reached the aim pivot
+        if (pivotDistance < 0.05f)     //if the camera has reached the aim pivot
             GUI.DrawTexture(new Rect(Screen.width / 2 - (crosshair.width * 0.5f), Screen.height / 2 - (crosshair.height * 0.5f), crosshair.width, crosshair.height), crosshair);       //assigning the cross hair cursor with proper width and height
     }
 }

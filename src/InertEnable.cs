@@ -7,27 +7,27 @@ public class InertEnable : MonoBehaviour
     /// <summary>
     /// Static count of enables across every instance and scene, never reset.
     /// </summary>
-    static int intime = 0;
+    static int enableCount = 0;
     private void OnEnable()
     {
-        intime++;
+        enableCount++;
         if (isdelay)
         {
-            Invoke("iv", 0.01f);
+            Invoke("checkInsert", 0.01f);
         }
         else
         {
-            iv();
+            checkInsert();
 
         }
         
     }
     public bool isdelay = false;
-    private void iv()
+    private void checkInsert()
     {
-        print(gameObject.name + "==onenable" + intime);
+        print(gameObject.name + "==onenable" + enableCount);
         // The interstitial is requested only after more than startAdtime enables.
-        if (intime > ADManager._instance.startAdtime)
+        if (enableCount > ADManager._instance.startAdtime)
         {
             ADManager._instance.showInsert();
         }
