@@ -2,10 +2,9 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using System.ComponentModel;
 using System.Collections.Generic;
 
-public class gameplayController : UnityEngine.MonoBehaviour
+public class gameplayController : MonoBehaviour
 {
 
 	private const string soundMusicExitPreference = "somuexprefs";
@@ -297,7 +296,7 @@ public class gameplayController : UnityEngine.MonoBehaviour
 		});
 	}
 	public Image loadimg;
-	UnityEngine.AsyncOperation async;
+	AsyncOperation async;
 	IEnumerator LevelCoroutine(string levelToLoad)
 	{
 

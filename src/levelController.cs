@@ -108,7 +108,7 @@ public class levelController : MonoBehaviour {
 		int tobar = deliverablethingsforprogress - deliveryThings;
 		// Progress is the fraction delivered, e.g. 2 of 5 delivered gives 0.4; a start count of 0
 		// would divide by zero.
-		progress = (float)tobar / (float)deliverablethingsforprogress;
+		progress = (float)tobar / deliverablethingsforprogress;
 		progressBarImage.fillAmount = progress;
 
 	}
