@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs 14 and 15: ADManager with the Android activity's stand-in, and the platform calls.
+// ADManager with the Android activity's stand-in, and the platform calls.
 public class AdsTests
 {
     class Callback : ADCallback
@@ -90,7 +90,7 @@ public class AdsTests
     }
 }
 
-// Issue 5: the automatic interstitial of overseas builds.
+// The automatic interstitial of overseas builds.
 public class AutomaticInterstitialTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 4, 5, 9, 10, 11, 12, 13 and 18: the briefing, the level run, its missions, zones, buttons,
+// The briefing, the level run, its missions, zones, buttons,
 // hints and scene pieces.
 public class LevelTests
 {
@@ -244,7 +244,7 @@ public class LevelTests
     }
 }
 
-// Issue 4: revive on the lose panel.
+// Revive on the lose panel.
 public class ReviveTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1, 2, 3 and 16: the main menu, the sound and music settings, level selection and language.
+// The main menu, the sound and music settings, level selection and language.
 public class MenuTests
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules of the player's behaviour manager and orbit camera that the job tests don't reach.
+// The rules of the player's behaviour manager and orbit camera that the other tests don't reach.
 public class PlayerRulesTests
 {
     static (BasicBehaviour manager, ThirdPersonOrbitCam cam, GameObject player) Build()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 6, 7 and 8: locomotion, fly mode and aim mode, on the gameplay scene's player.
+// Locomotion, fly mode and aim mode, on the gameplay scene's player.
 public class PlayerTests
 {
     static Animator Anim => Play.Get<Animator>("Player");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules and branches that the jobs rest on.
+// The rules and branches that the game rests on.
 public class RulesTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 6, job 17: the SDKTool editor menu, and ADManager's cleanData.
+// The SDKTool editor menu, and ADManager's cleanData.
 public class SdkToolTests
 {
     static string[] Changed(string[] before, string path) => File.ReadAllLines(path).Where((line, i) => line != before[i]).ToArray();
